@@ -31,7 +31,8 @@ public class Bullet : MonoBehaviour
 	//Simples impulso
 	public void Fire(Vector2 direction, float shootingForce)
 	{
-		// Velocity is not cleared here, so a reused bullet can keep motion from its last flight.
+		// Velocity is cleared first, so a reused bullet keeps no motion from its last flight.
+		_rigidBody2D.velocity = Vector2.zero;
 		_rigidBody2D.AddForce(direction*shootingForce);
 	}
 }

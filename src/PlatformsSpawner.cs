@@ -53,12 +53,10 @@ public class PlatformsSpawner : MonoBehaviour
 		// maxima.
 		bool maxMinedBlocks = (_minedBlocksCount == InGameValues.Instance.MaxContinuousMineBlocks);
 		bool maxEmptyBlocks = (_emptyBlocksCount == InGameValues.Instance.MaxContinuousEmptyBlocks);
-		// Chance is a 0..1 fraction: with SpawnMinesChance 0.3 the roll passes for 71..99, about
-		// 29 of 100 values.
-		bool rollForMines = (UnityEngine.Random.Range(0, 100) > 100-(InGameValues.Instance.SpawnMinesChance*100));
+		// Chance is a 0..1 fraction: with SpawnMinesChance 0.3 the roll passes for 70..99, 30 of
+		// 100 values.
+		bool rollForMines = (UnityEngine.Random.Range(0, 100) >= 100-(InGameValues.Instance.SpawnMinesChance*100));
 		
-		// A fresh run starts at 1 and then falls into the next branch, which increments it again
-		// on the same call.
 		if (rollForMines && !_spawningMines)
 		{
 			//Spawnar nova linha de minas. Começo de uma linha de minas
@@ -66,7 +64,7 @@ public class PlatformsSpawner : MonoBehaviour
 			_minedBlocksCount = 1;
 			_emptyBlocksCount = 0;
 		}
-		if (rollForMines && _spawningMines && !maxMinedBlocks)
+		else if (rollForMines && _spawningMines && !maxMinedBlocks)
 		{
 			//Incrementar contagem das linhas de minas
 			_minedBlocksCount++;
@@ -102,7 +100,7 @@ public class PlatformsSpawner : MonoBehaviour
 	private void CalculateLivesFlags()
 	{
 		bool maxNoLifeBlocks = (_noLifeBlocksCount == InGameValues.Instance.MaxContinuousNoLifeBlocks);
-		bool rollForLife = (UnityEngine.Random.Range(0, 100) > 100-(InGameValues.Instance.SpawnLifeChance*100));
+		bool rollForLife = (UnityEngine.Random.Range(0, 100) >= 100-(InGameValues.Instance.SpawnLifeChance*100));
 		bool isTransformed = (InGameManager.Instance.Player is Mecha);
 
 		// No lives are offered while the player is in the mech, but the gap still grows.
@@ -129,7 +127,7 @@ public class PlatformsSpawner : MonoBehaviour
 		// MaxContinuousNoMechaBlocks one is forced.
 		bool maxBlocksWithoutMecha = (NoMechaBlocksCount >= InGameValues.Instance.MaxContinuousNoMechaBlocks);
 		bool minBlocksWithoutMecha = (NoMechaBlocksCount < InGameValues.Instance.MinSpaceBetweenMechas);
-		bool rollForMecha = (UnityEngine.Random.Range(0, 100) > 100 - (InGameValues.Instance.SpawnMechaChance * 100));
+		bool rollForMecha = (UnityEngine.Random.Range(0, 100) >= 100 - (InGameValues.Instance.SpawnMechaChance * 100));
 		bool isTransformed = (InGameManager.Instance.Player is Mecha);
 		
 		if (isTransformed)

@@ -36,8 +36,7 @@ public class SocialMedia : MonoBehaviour {
 		string message = "I scored " + score + " on CatMecha, try to beat that!";
 		string url = "http://play.google.com/store/apps/details?id=com.VelreDor.CatMecha";
 		string hashtags = "CatMecha,VelreDor";
-		// The message is concatenated without URL-encoding. It opens the Twitter app through its
-		// URL scheme.
-		Application.OpenURL("twitter://post?url=" + url + "&text=" + message + "&hashtags=" + hashtags);
+		// Each parameter value is URL-encoded. It opens the Twitter app through its URL scheme.
+		Application.OpenURL("twitter://post?url=" + System.Uri.EscapeDataString(url) + "&text=" + System.Uri.EscapeDataString(message) + "&hashtags=" + System.Uri.EscapeDataString(hashtags));
 	}
 }
