@@ -1,0 +1,139 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>One test a job of the game, played from the start's scenes.</summary>
+public class JobTests : Playing {
+	[Fact]
+	public void DesktopMenuHidesSignInLiftsTheBlockerAndClearsTheAdWait() {
+		Load(0);
+		PlayerPrefs.SetFloat("TimeTillNextAd", 12);
+		Engine.LoadLevel(0);
+		Assert.Contains("login hidden | logout hidden", Do("status"));
+		Assert.Equal("login cannot be clicked", Do("click login"));
+		Assert.Equal("disappear", Trigger(MainMenu.Instance.UIBlocker));
+		Assert.False(PlayerPrefs.HasKey("TimeTillNextAd"));
+	}
+
+	[Fact]
+	public void PlayFadesToBlackMutesTheAmbienceAndLoadsTheGame() {
+		Load(0);
+		MainMenu menu = MainMenu.Instance;
+		Do("click play", "wait 0.4");
+		Assert.Equal("appear", Trigger(menu.PitchBlack));
+		Assert.Equal("mute", Trigger(menu.Ambience));
+		Assert.Equal(0, Application.loadedLevel);
+		Do("wait 0.2");
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.NotNull(InGameManager.Instance);
+	}
+
+	[Fact]
+	public void PhoneSignsInToFacebookAndOut() {
+		Load(0, RuntimePlatform.Android);
+		Assert.Contains("welcome \"\" | login shown | logout hidden", Do("status"));
+		Do("click login");
+		Assert.Contains("welcome \"\" | login shown | logout hidden", Do("status"));
+		Environment.SetEnvironmentVariable("FB_FIRST_NAME", "Ana");
+		Do("click login");
+		Assert.Contains("welcome \"Welcome back, Ana\" | login hidden | logout shown", Do("status"));
+		Do("click logout");
+		Assert.Contains("welcome \"\" | login shown | logout hidden", Do("status"));
+	}
+
+	[Theory]
+	[InlineData(RuntimePlatform.WindowsPlayer, "key down space")]
+	[InlineData(RuntimePlatform.WindowsPlayer, "mouse down 1000 400")]
+	[InlineData(RuntimePlatform.Android, "jump down")]
+	public void FirstPressStartsTheRun(RuntimePlatform platform, string press) {
+		Load(1, platform);
+		Values.BossSpawnPeriod = 1;
+		Do("wait 0.1");
+		Assert.False(Game.IsRunning);
+		Do(press, "wait 0.02");
+		Assert.True(Game.IsRunning);
+		Assert.Equal(Values.InitialSpeed, Game.CurrentSpeed, 2);
+		Assert.Equal("disappear", Trigger(InGameFader.Instance.Tutorial));
+		Assert.True(AudioManager.Instance.Melody.GetComponent<AudioSource>().isPlaying);
+		Assert.Equal("unmute", Trigger(AudioManager.Instance.Melody));
+		Do("wait 1.02");
+		Assert.True(Game.PlatformsSpawner.SpawningBossFloor);
+	}
+
+	[Fact]
+	public void PlatformsSpeedUpScrollAndComeBackWithItems() {
+		LoadFlat();
+		Values.SpawnMinesChance = 1;
+		StartRun();
+		Do("wait 4");
+		Assert.True(Game.CurrentSpeed > Values.InitialSpeed);
+		Assert.False(Game.InitialSurroundings[0].gameObject.activeSelf);
+		PlatformsBlock[] spawned = Active<PlatformsBlock>().Except(Game.InitialSurroundings).ToArray();
+		Assert.NotEmpty(spawned);
+		Assert.Contains(Active<Mine>(), m => spawned.Any(b => m.transform.parent == b.transform));
+		Assert.Equal(new float[] { 1, 2, 3 }, Game.BackgroundLayers.Select(l => l.transform.position.z));
+	}
+
+	[Fact]
+	public void SpaceJumpsAndJumpsAgainInTheAirOnce() {
+		LoadFlat();
+		StartRun();
+		Do("key down space", "wait 0.3", "key up space", "wait 0.02");
+		float first = Game.Player.transform.position.y;
+		Assert.True(first > -1.5f);
+		Do("key down space", "wait 0.3", "key up space", "wait 0.02");
+		float second = Game.Player.transform.position.y;
+		Assert.True(second > first + 1);
+		Do("key down space", "wait 0.3", "key up space", "wait 0.02");
+		Assert.True(Game.Player.transform.position.y < second);
+		Do("wait 2");
+		Assert.Equal(Scenes.GroundTop + 0.4f, Game.Player.transform.position.y, 3);
+	}
+
+	[Fact]
+	public void PhoneJumpButtonJumps() {
+		LoadFlat(RuntimePlatform.Android);
+		Do("wait 0.1", "jump down", "jump up", "wait 0.1", "jump down", "wait 0.3");
+		Assert.True(Game.Player.transform.position.y > -1.5f);
+		Load(1);
+		Assert.Equal("the jump button is not shown", Do("wait 0.1", "jump down"));
+	}
+
+	[Fact]
+	public void AimingTurnsTheGunAndFiresAtItsFrequency() {
+		LoadFlat();
+		Do("mouse down 1200 700", "wait 0.1", "wait 1");
+		Gun gun = Active<CatGun>()[0];
+		Assert.True(gun.transform.forward.y > 0.2f && gun.transform.forward.x > 0.5f);
+		Bullet[] bullets = Active<Bullet>().Where(b => b.gameObject.tag == "CatBullet").ToArray();
+		Assert.InRange(bullets.Length, 3, 5);
+		Do("mouse up", "mouse down 1200 10", "wait 0.5");
+		Assert.Contains(Active<CatBulletExplosion>(), e => Trigger(e) == "explode");
+	}
+
+	[Fact]
+	public void SteppingOnAMineCostsALifeAndExplodesItForPoints() {
+		LoadFlat();
+		Values.SpawnMinesChance = 1;
+		StartRun();
+		RunUntil(() => Game.Player.CurrentLives < 3, 6);
+		Assert.Equal("loseLife", Trigger(Game.LivesCounter.LifeCounters[2]));
+		Assert.Contains(Active<Mine>(), m => Trigger(m) == "explode" && !m.GetComponent<Collider2D>().enabled);
+		Do("wait 0.1");
+		Assert.Equal((Values.MinePoints + 10 * (int)(Time.time / 0.5f)).ToString(), Game.GameOverScoreText.text);
+	}
+
+	[Fact]
+	public void ExtraLifeRefillsALifeUpToTheMaximum() {
+		LoadFlat();
+		Values.SpawnMinesChance = 0;
+		Values.SpawnLifeChance = 1;
+		StartRun();
+		Game.Player.LoseLife();
+		RunUntil(() => Game.Player.CurrentLives == 3, 6);
+		Assert.Equal("gainLife", Trigger(Game.LivesCounter.LifeCounters[2]));
+		Do("wait 2");
+		Assert.Equal(3, Game.Player.CurrentLives);
+	}
+}
