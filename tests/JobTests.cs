@@ -136,4 +136,45 @@ public class JobTests : Playing {
 		Do("wait 2");
 		Assert.Equal(3, Game.Player.CurrentLives);
 	}
+
+	[Fact]
+	public void MechaSuitGivesTheMechaAndLosingItReturnsTheCat() {
+		LoadFlat();
+		Values.SpawnMechaChance = 1;
+		Values.MinSpaceBetweenMechas = 0;
+		StartRun();
+		Game.Player.LoseLife();
+		RunUntil(() => Game.Player is Mecha, 6);
+		Assert.Equal(3, Game.Player.CurrentLives);
+		Assert.Equal("expand", Trigger(Game.ScreenWiper));
+		Assert.True(Game.ScreenWiper.GetComponent<Collider2D>().enabled);
+		Assert.Equal("unmute", Trigger(AudioManager.Instance.Mecha));
+		Values.SpawnMinesChance = 1;
+		RunUntil(() => Game.Player is Cat, 8);
+		Assert.True(Game.Cat.gameObject.activeSelf && !Game.Mecha.gameObject.activeSelf);
+		Assert.Equal("explode", Trigger(Game.MechaExplosion));
+		Vector3 still = Game.Camera.transform.position;
+		Engine.Step();
+		Assert.NotEqual(still, Game.Camera.transform.position);
+		Assert.False(Game.IsDead);
+	}
+
+	[Fact]
+	public void DronesSpawnRelocateShootAndAreShotDownForPoints() {
+		LoadFlat();
+		StartRun();
+		RunUntil(() => Active<Drone>().Length == 1, Values.DroneFirstSpawn + 0.1f);
+		Drone drone = Active<Drone>()[0];
+		Do("wait 2.9");
+		Assert.True((Game.DroneSpawner.PositioningSpots[0].position - drone.transform.position).magnitude < 0.1f);
+		RunUntil(() => Active<Bullet>().Any(b => b.gameObject.tag == "DroneBullet"), 3);
+		RunUntil(() => drone.CurrentSpotId == 1, 3);
+		Vector3 spot = Game.DroneSpawner.PositioningSpots[1].position;
+		int before = int.Parse(Game.GameOverScoreText.text);
+		Do("mouse down " + (spot.x + 10.26f) / 20.52f * 1280 + " " + (spot.y + 5.77f) / 11.54f * 720);
+		RunUntil(() => Trigger(drone) == "explode", 3);
+		Do("mouse up", "wait 0.6");
+		Assert.Empty(Active<Drone>());
+		Assert.True(int.Parse(Game.GameOverScoreText.text) - before >= Values.DronePoints);
+	}
 }
