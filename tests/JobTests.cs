@@ -177,4 +177,155 @@ public class JobTests : Playing {
 		Assert.Empty(Active<Drone>());
 		Assert.True(int.Parse(Game.GameOverScoreText.text) - before >= Values.DronePoints);
 	}
+
+	[Fact]
+	public void BossComesWithItsFloorAndMusicFightsAndIsKilledForPoints() {
+		LoadFlat();
+		Values.BossSpawnPeriod = 1;
+		Values.BossMaxHealth = 4;
+		StartRun();
+		Do("wait 1.1");
+		Assert.True(Game.PlatformsSpawner.SpawningBossFloor);
+		Assert.Equal("unmute", Trigger(AudioManager.Instance.Boss));
+		Assert.Equal("mute", Trigger(AudioManager.Instance.MainMusic));
+		RunUntil(() => Active<Boss>().Length == 1, Values.BossPreparationPeriod + 0.1f);
+		Boss boss = Active<Boss>()[0];
+		Assert.Contains("| boss 100% |", Do("status"));
+		RunUntil(() => Trigger(boss) == "groan", 1);
+		RunUntil(() => boss.CurrentSpotId == 0 && boss.GetComponent<Rigidbody2D>().velocity.magnitude == 0, 5);
+		int before = int.Parse(Game.GameOverScoreText.text);
+		Do("mouse down 1010 430");
+		RunUntil(() => boss.transform.position.x > 0 && Game.BossSpawner.BossCurrentHealth.fillAmount < 1, 2);
+		Assert.Equal(0, Game.BossSpawner.BossCurrentHealth.fillAmount * Values.BossMaxHealth % 1, 3);
+		RunUntil(() => Trigger(boss) == "explode", 4);
+		Do("mouse up");
+		Assert.True(int.Parse(Game.GameOverScoreText.text) - before >= Values.BossPoints);
+		RunUntil(() => Game.BossSpawner.BossHealthBar.alpha == 0, Values.BossDyingTime + 0.1f);
+		Assert.False(boss.gameObject.activeSelf || Game.PlatformsSpawner.SpawningBossFloor);
+		RunUntil(() => Game.PlatformsSpawner.SpawningBossFloor, 1.1f);
+	}
+
+	[Fact]
+	public void ScoreCountsDistanceAndShowsTheExactScoreAtTheEnd() {
+		LoadFlat();
+		StartRun();
+		Do("wait 2.1");
+		Assert.Equal("40", Game.GameOverScoreText.text);
+		Game.ScoreManager.AddPoints(12);
+		Do("wait 0.02");
+		Assert.Equal("45", Game.ScoreText.text);
+		Do("wait 0.02");
+		Assert.Equal("50", Game.ScoreText.text);
+		Do("wait 0.04");
+		Assert.Equal("52", Game.ScoreText.text);
+		Game.ScoreManager.AddPoints(100);
+		Game.Player.LoseAllRemainingLives();
+		Do("wait 0.02");
+		Assert.True(Game.IsDead);
+		Assert.Equal("152", Game.ScoreText.text);
+	}
+
+	[Fact]
+	public void DroneHitCostsALifeAndMakesTheCatInvulnerableForAWhile() {
+		LoadFlat();
+		Values.DroneFirstSpawn = 0.1f;
+		StartRun();
+		RunUntil(() => Game.Player.CurrentLives == 2, 10);
+		Assert.True(Game.Cat.Invulnerable);
+		Assert.True(Game.Cat.GetComponent<Animator>().GetBool("invulnerable"));
+		Assert.Equal("loseLife", Trigger(Game.LivesCounter.LifeCounters[2]));
+		Do("wait 1.9");
+		Assert.True(Game.Cat.Invulnerable);
+		Do("wait 0.2");
+		Assert.False(Game.Cat.Invulnerable);
+	}
+
+	[Theory]
+	[InlineData(RuntimePlatform.WindowsPlayer, "hidden", false)]
+	[InlineData(RuntimePlatform.Android, "shown", true)]
+	public void DeathBrakesToAStopAndShowsTheGameOver(RuntimePlatform platform, string share, bool ad) {
+		LoadFlat(platform);
+		AdsManager.Instance.FirstAdInterval = ad ? 1 : 30;
+		Values.SpawnMinesChance = 1;
+		Values.PlayerInvulnerableTime = 0.1f;
+		Do("wait 0.1", "jump down", "key down space", "wait 0.02", "key up space", "jump up");
+		RunUntil(() => Game.IsDead, 10);
+		float speed = Game.CurrentSpeed;
+		Do("wait 0.5");
+		Assert.InRange(Game.CurrentSpeed, 0.1f, speed - 1);
+		Assert.Equal("appear", Trigger(InGameFader.Instance.GameOver));
+		Assert.Contains("| share " + share + " |", Do("status"));
+		Assert.Equal(ad, Printed("wait 1.5").Contains("Advertisement: interstitial shown"));
+		Assert.Equal(0, Game.CurrentSpeed, 2);
+	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void FallingIntoAPitEndsTheRun(bool mecha) {
+		Load(1);
+		Values.StartWithMecha = mecha;
+		StartRun();
+		RunUntil(() => Game.IsDead, 20);
+		Assert.True(Game.FellDown);
+		Assert.Equal(mecha, Game.Player is Mecha);
+		Assert.True(Game.Player.transform.position.y < -5);
+		Assert.Equal(0, Game.Player.CurrentLives);
+		Assert.Equal("appear", Trigger(InGameFader.Instance.GameOver));
+	}
+
+	[Fact]
+	public void RestartSavesTheAdWaitAndReloadsTheGame() {
+		Load(1);
+		float loaded = Time.time;
+		StartRun();
+		RunUntil(() => Game.IsDead, 20);
+		InGameManager ended = Game;
+		float left = 30 - (Time.time - loaded - 0.02f);
+		Do("click restart");
+		Assert.Equal("mute", Trigger(AudioManager.Instance.MainMusic));
+		Assert.Equal("appear", Trigger(InGameFader.Instance.PitchBlack));
+		Do("wait 0.52");
+		Assert.NotSame(ended, Game);
+		Assert.Equal(left - 0.5f, PlayerPrefs.GetFloat("TimeTillNextAd"), 1);
+		Assert.Contains("| running no | dead no |", Do("status"));
+	}
+
+	[Fact]
+	public void ShareAfterTheRunPostsToFacebookAndOpensTheTweet() {
+		Load(1, RuntimePlatform.Android);
+		Do("wait 0.1", "jump down", "jump up");
+		RunUntil(() => Game.IsDead, 20);
+		Do("wait 1");
+		string score = Game.ScoreText.text;
+		Assert.Equal("", Printed("click share-facebook"));
+		Environment.SetEnvironmentVariable("FB_FIRST_NAME", "Ana");
+		Assert.StartsWith("Facebook post: I scored " + score + " on ", Printed("click share-facebook"));
+		Assert.True(FB.IsLoggedIn);
+		string url = Printed("click share-twitter").Trim();
+		Assert.StartsWith("OpenURL: twitter://post?url=http%3A%2F%2Fplay.google.com%2F", url);
+		Assert.Contains("&text=I%20scored%20" + score + "%20on%20", url);
+		Assert.DoesNotContain(" ", url.Substring(9));
+		Assert.True(Uri.IsWellFormedUriString(url.Substring(9), UriKind.Absolute));
+		Load(1);
+		Assert.Equal("share-twitter cannot be clicked", Do("wait 0.1", "click share-twitter"));
+	}
+
+	[Fact]
+	public void CameraFitsNarrowScreensAndShakesDecay() {
+		LoadFlat();
+		Screen.width = 1024;
+		Screen.height = 768;
+		Do("wait 0.02");
+		Camera camera = Game.Camera.GetComponent<Camera>();
+		Assert.Equal(2 * Math.Atan(20.5 / (1024 / 768.0) / 2 / 10) * 180 / Math.PI, camera.fieldOfView, 3);
+		Vector3 rest = Game.Camera.transform.position;
+		Values.SpawnMinesChance = 1;
+		StartRun();
+		RunUntil(() => !Game.Camera.transform.position.Equals(rest), 6);
+		Do("wait 0.2");
+		Vector3 settled = Game.Camera.transform.position;
+		Do("wait 0.1");
+		Assert.Equal(settled, Game.Camera.transform.position);
+	}
 }
