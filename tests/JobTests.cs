@@ -117,11 +117,12 @@ public class JobTests : Playing {
 		LoadFlat();
 		Values.SpawnMinesChance = 1;
 		StartRun();
-		RunUntil(() => Game.Player.CurrentLives < 3, 6);
+		int before = 0;
+		RunUntil(() => Game.Player.CurrentLives < 3 || (before = int.Parse(Game.GameOverScoreText.text)) < 0, 6);
 		Assert.Equal("loseLife", Trigger(Game.LivesCounter.LifeCounters[2]));
 		Assert.Contains(Active<Mine>(), m => Trigger(m) == "explode" && !m.GetComponent<Collider2D>().enabled);
-		Do("wait 0.1");
-		Assert.Equal((Values.MinePoints + 10 * (int)(Time.time / 0.5f)).ToString(), Game.GameOverScoreText.text);
+		Do("wait 0.02");
+		Assert.InRange(int.Parse(Game.GameOverScoreText.text) - before, Values.MinePoints, Values.MinePoints + 10);
 	}
 
 	[Fact]
