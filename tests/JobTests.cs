@@ -118,10 +118,12 @@ public class JobTests : Playing {
 		Values.SpawnMinesChance = 1;
 		StartRun();
 		int before = 0;
-		RunUntil(() => Game.Player.CurrentLives < 3 || (before = int.Parse(Game.GameOverScoreText.text)) < 0, 6);
+		RunUntil(() => {
+			if (Game.Player.CurrentLives == 3) before = int.Parse(Game.GameOverScoreText.text);
+			return Game.Player.CurrentLives < 3;
+		}, 6);
 		Assert.Equal("loseLife", Trigger(Game.LivesCounter.LifeCounters[2]));
 		Assert.Contains(Active<Mine>(), m => Trigger(m) == "explode" && !m.GetComponent<Collider2D>().enabled);
-		Do("wait 0.02");
 		Assert.InRange(int.Parse(Game.GameOverScoreText.text) - before, Values.MinePoints, Values.MinePoints + 10);
 	}
 
@@ -256,7 +258,7 @@ public class JobTests : Playing {
 		Assert.InRange(Game.CurrentSpeed, 0.1f, speed - 1);
 		Assert.Equal("appear", Trigger(InGameFader.Instance.GameOver));
 		Assert.Contains("| share " + share + " |", Do("status"));
-		Assert.Equal(ad, Printed("wait 1.5").Contains("Advertisement: interstitial shown"));
+		Assert.Equal(ad, Printed(() => Do("wait 1.5")).Contains("Advertisement: interstitial shown"));
 		Assert.Equal(0, Game.CurrentSpeed, 2);
 	}
 
@@ -299,11 +301,11 @@ public class JobTests : Playing {
 		RunUntil(() => Game.IsDead, 20);
 		Do("wait 1");
 		string score = Game.ScoreText.text;
-		Assert.Equal("", Printed("click share-facebook"));
+		Assert.Equal("", Printed(() => Do("click share-facebook")));
 		Environment.SetEnvironmentVariable("FB_FIRST_NAME", "Ana");
-		Assert.StartsWith("Facebook post: I scored " + score + " on ", Printed("click share-facebook"));
+		Assert.StartsWith("Facebook post: I scored " + score + " on ", Printed(() => Do("click share-facebook")));
 		Assert.True(FB.IsLoggedIn);
-		string url = Printed("click share-twitter").Trim();
+		string url = Printed(() => Do("click share-twitter")).Trim();
 		Assert.StartsWith("OpenURL: twitter://post?url=http%3A%2F%2Fplay.google.com%2F", url);
 		Assert.Contains("&text=I%20scored%20" + score + "%20on%20", url);
 		Assert.DoesNotContain(" ", url.Substring(9));

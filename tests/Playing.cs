@@ -42,12 +42,12 @@ public abstract class Playing {
 		Do("key down space", "wait 0.02", "key up space", "wait 0.02");
 	}
 
-	protected static string Printed(params string[] lines) {
+	protected static string Printed(Action action) {
 		TextWriter console = Console.Out;
 		StringWriter printed = new StringWriter();
 		Console.SetOut(printed);
 		try {
-			Do(lines);
+			action();
 		}
 		finally {
 			Console.SetOut(console);

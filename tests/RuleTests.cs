@@ -85,29 +85,20 @@ public class RuleTests : Playing {
 		Load(1);
 		AdsManager ads = AdsManager.Instance;
 		Do("wait 29.9");
-		Assert.Equal("", Printed("wait 0.02").Trim() + Tried(ads));
+		Assert.Equal("", Printed(ads.TryShowInterstitial));
 		Do("wait 0.2");
-		Assert.Contains("interstitial shown", Tried(ads));
+		Assert.Contains("interstitial shown", Printed(ads.TryShowInterstitial));
 		Do("wait 45");
 		ads.PersistTime();
 		Assert.Equal(15, PlayerPrefs.GetFloat("TimeTillNextAd"), 1);
 		Engine.LoadLevel(1);
 		Do("wait 14.8");
-		Assert.Equal("", Tried(AdsManager.Instance));
+		Assert.Equal("", Printed(AdsManager.Instance.TryShowInterstitial));
 		Do("wait 0.4");
-		Assert.Contains("interstitial shown", Tried(AdsManager.Instance));
+		Assert.Contains("interstitial shown", Printed(AdsManager.Instance.TryShowInterstitial));
 		Do("wait 61");
 		AdsManager.Instance.PersistTime();
 		Assert.Equal(60, PlayerPrefs.GetFloat("TimeTillNextAd"), 1);
-	}
-
-	private static string Tried(AdsManager ads) {
-		System.IO.TextWriter console = Console.Out;
-		System.IO.StringWriter printed = new System.IO.StringWriter();
-		Console.SetOut(printed);
-		ads.TryShowInterstitial();
-		Console.SetOut(console);
-		return printed.ToString();
 	}
 
 	[Fact]
