@@ -301,6 +301,7 @@ public static class Scenes {
 		gun.BulletExplosionType = explosion;
 		gun.BulletsOrigin = Make("Muzzle", go.transform).transform;
 		gun.BulletsOrigin.position = go.transform.position + go.transform.forward * 0.6f;
+		gun.BulletsOrigin.rotation = go.transform.rotation;
 		return gun;
 	}
 
