@@ -125,6 +125,24 @@ public class JobTests : Playing {
 		Assert.Equal("loseLife", Trigger(Game.LivesCounter.LifeCounters[2]));
 		Assert.Contains(Active<Mine>(), m => Trigger(m) == "explode" && !m.GetComponent<Collider2D>().enabled);
 		Assert.InRange(int.Parse(Game.GameOverScoreText.text) - before, Values.MinePoints, Values.MinePoints + 10);
+		RunUntil(() => Active<Mine>().Count(m => Trigger(m) == "explode") == 2, 1);
+		Assert.True(Game.Cat.Invulnerable);
+		Assert.Equal(2, Game.Player.CurrentLives);
+	}
+
+	[Fact]
+	public void ShotMineExplodesForPoints() {
+		LoadFlat();
+		Values.SpawnMinesChance = 1;
+		StartRun();
+		Do("mouse down 1270 192");
+		int before = 0;
+		RunUntil(() => {
+			if (!Active<Mine>().Any(m => Trigger(m) == "explode")) before = int.Parse(Game.GameOverScoreText.text);
+			return Active<Mine>().Any(m => Trigger(m) == "explode");
+		}, 6);
+		Assert.Equal(3, Game.Player.CurrentLives);
+		Assert.InRange(int.Parse(Game.GameOverScoreText.text) - before, Values.MinePoints, Values.MinePoints + 10);
 	}
 
 	[Fact]
@@ -186,6 +204,7 @@ public class JobTests : Playing {
 		LoadFlat();
 		Values.BossSpawnPeriod = 1;
 		Values.BossMaxHealth = 4;
+		Values.PlayerInvulnerableTime = 60;
 		StartRun();
 		Do("wait 1.1");
 		Assert.True(Game.PlatformsSpawner.SpawningBossFloor);
@@ -195,7 +214,9 @@ public class JobTests : Playing {
 		Boss boss = Active<Boss>()[0];
 		Assert.Contains("| boss 100% |", Do("status"));
 		RunUntil(() => Trigger(boss) == "groan", 1);
-		RunUntil(() => boss.CurrentSpotId == 0 && boss.GetComponent<Rigidbody2D>().velocity.magnitude == 0, 5);
+		RunUntil(() => Active<Bullet>().Any(b => b.gameObject.name == "BossBullet"), 3);
+		RunUntil(() => Active<Bullet>().Count(b => b.gameObject.name == "DroneBullet") == 3, Values.BossSwitchWeaponPeriod);
+		RunUntil(() => boss.CurrentSpotId == 0 && boss.GetComponent<Rigidbody2D>().velocity.magnitude == 0, 13);
 		int before = int.Parse(Game.GameOverScoreText.text);
 		Do("mouse down 1010 430");
 		RunUntil(() => boss.transform.position.x > 0 && Game.BossSpawner.BossCurrentHealth.fillAmount < 1, 2);
