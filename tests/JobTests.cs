@@ -117,11 +117,7 @@ public class JobTests : Playing {
 		LoadFlat();
 		Values.SpawnMinesChance = 1;
 		StartRun();
-		int before = 0;
-		RunUntil(() => {
-			if (Game.Player.CurrentLives == 3) before = int.Parse(Game.GameOverScoreText.text);
-			return Game.Player.CurrentLives < 3;
-		}, 6);
+		int before = ScoreBefore(() => Game.Player.CurrentLives < 3, 6);
 		Assert.Equal("loseLife", Trigger(Game.LivesCounter.LifeCounters[2]));
 		Assert.Contains(Active<Mine>(), m => Trigger(m) == "explode" && !m.GetComponent<Collider2D>().enabled);
 		Assert.InRange(int.Parse(Game.GameOverScoreText.text) - before, Values.MinePoints, Values.MinePoints + 10);
@@ -136,11 +132,7 @@ public class JobTests : Playing {
 		Values.SpawnMinesChance = 1;
 		StartRun();
 		Do("mouse down 1270 192");
-		int before = 0;
-		RunUntil(() => {
-			if (!Active<Mine>().Any(m => Trigger(m) == "explode")) before = int.Parse(Game.GameOverScoreText.text);
-			return Active<Mine>().Any(m => Trigger(m) == "explode");
-		}, 6);
+		int before = ScoreBefore(() => Active<Mine>().Any(m => Trigger(m) == "explode"), 6);
 		Assert.Equal(3, Game.Player.CurrentLives);
 		Assert.InRange(int.Parse(Game.GameOverScoreText.text) - before, Values.MinePoints, Values.MinePoints + 10);
 	}

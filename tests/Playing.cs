@@ -67,4 +67,15 @@ public abstract class Playing {
 		for (int i = 0; i < seconds / Engine.FrameTime && !condition(); i++) Engine.Step();
 		Assert.True(condition(), "not reached in " + seconds + " s");
 	}
+
+	/// <summary>Runs until the condition holds and gives the exact score of the frame before.</summary>
+	protected static int ScoreBefore(Func<bool> condition, float seconds) {
+		int before = 0;
+		RunUntil(() => {
+			bool reached = condition();
+			if (!reached) before = int.Parse(Game.GameOverScoreText.text);
+			return reached;
+		}, seconds);
+		return before;
+	}
 }
