@@ -28,7 +28,6 @@ namespace UnityEngine {
 			float halfWidth = halfHeight * Screen.width / Screen.height;
 			foreach (Renderer renderer in Object.FindObjectsOfType<Renderer>()) {
 				GameObject go = renderer.gameObject;
-				if (!go.activeInHierarchy) continue;
 				Vector3 o = go.transform.position;
 				bool inside = Math.Abs(o.x - p.x) <= halfWidth && Math.Abs(o.y - p.y) <= halfHeight;
 				if (inside == go.Seen) continue;

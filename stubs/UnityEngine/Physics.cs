@@ -81,8 +81,7 @@ namespace UnityEngine {
 		}
 
 		private static List<BoxCollider2D> LiveBoxes() {
-			return Engine.Objects.Where(go => go.activeInHierarchy)
-				.SelectMany(go => go.Components.OfType<BoxCollider2D>()).Where(b => b.enabled).ToList();
+			return Object.FindObjectsOfType<BoxCollider2D>().Where(b => b.enabled).ToList();
 		}
 
 		/// <summary>The first live box on a layer of the mask that the circle meets.</summary>
@@ -99,8 +98,7 @@ namespace UnityEngine {
 		internal static void Step() {
 			float dt = Time.deltaTime;
 			List<BoxCollider2D> boxes = LiveBoxes();
-			List<Rigidbody2D> bodies = Engine.Objects.Where(go => go.activeInHierarchy)
-				.Select(go => go.GetComponent<Rigidbody2D>()).Where(b => b != null).ToList();
+			Rigidbody2D[] bodies = Object.FindObjectsOfType<Rigidbody2D>();
 			Dictionary<Rigidbody2D, float> bottoms = new Dictionary<Rigidbody2D, float>();
 			foreach (Rigidbody2D body in bodies) {
 				if (!body.isKinematic) {
