@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// The start's typed commands: time, keyboard, mouse, touch, the scenes' buttons and a status line.
+/// The start's typed commands: time, keyboard, mouse, touch, the scenes' buttons, a status line and a look at the camera's view.
 /// </summary>
 public static class Commands {
 	public static string Run(string line) {
@@ -19,6 +21,7 @@ public static class Commands {
 			case "jump down": return Jump(true);
 			case "jump up": return Jump(false);
 			case "status": return Status();
+			case "look": return Look();
 		}
 		if (w.Length == 2 && w[0] == "wait") {
 			Engine.Run(Number(w[1]));
@@ -94,5 +97,38 @@ public static class Commands {
 			YesNo(game.IsRunning), YesNo(game.IsDead), game.CurrentSpeed, game.ScoreText.text, game.GameOverScoreText.text, player.CurrentLives,
 			player is Mecha ? "mecha" : "cat", player.transform.position.x, player.transform.position.y, Object.FindObjectsOfType<Drone>().Length, boss,
 			Shown(InGameFader.Instance.ShareFB), InGameFader.Instance.GameOver.GetComponent<Animator>().lastTrigger ?? "-");
+	}
+
+	/// <summary>The renderer's plain stand-in: what lies in the camera's view rectangle at z = 0, left to right, then its field of view and shake.</summary>
+	public static string Look() {
+		if (Application.loadedLevel != 1) return "the menu shows no world";
+		Camera camera = InGameManager.Instance.Camera.GetComponent<Camera>();
+		Vector3 p = camera.transform.position;
+		Vector3 low = camera.ScreenToWorldPoint(new Vector3(0, 0, Mathf.Abs(p.z)));
+		Vector3 high = camera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, Mathf.Abs(p.z)));
+		List<float[]> ground = new List<float[]>();
+		foreach (float[] box in Object.FindObjectsOfType<BoxCollider2D>().Where(b => b.enabled && b.gameObject.layer == Scenes.Terrain)
+				.Select(b => new[] { b.transform.position.x + b.offset.x - b.size.x / 2, b.transform.position.x + b.offset.x + b.size.x / 2 }).OrderBy(b => b[0])) {
+			float left = Math.Max(low.x, box[0]);
+			float right = Math.Min(high.x, box[1]);
+			if (left > right) continue;
+			if (ground.Count > 0 && left <= ground[ground.Count - 1][1] + 0.05f) ground[ground.Count - 1][1] = Math.Max(right, ground[ground.Count - 1][1]);
+			else ground.Add(new[] { left, right });
+		}
+		Func<Component, bool> live = c => c.GetComponent<Collider2D>().enabled;
+		Vector3 shake = p - Scenes.CameraRest;
+		string player = InGameManager.Instance.Player is Mecha ? "mecha" : "cat";
+		return "ground" + string.Concat(ground.Select(span => string.Format(CultureInfo.InvariantCulture, " {0:F1}..{1:F1}", span[0], span[1])))
+			+ Seen<RunningPlayer>(player, low, high, c => true) + Seen<Mine>("mines", low, high, live) + Seen<ExtraLife>("lives", low, high, live) + Seen<MechaSuit>("suits", low, high, live)
+			+ Seen<Drone>("drones", low, high, live) + Seen<Boss>("boss", low, high, live)
+			+ Seen<Bullet>("player bullets", low, high, b => b.gameObject.tag != "DroneBullet") + Seen<Bullet>("enemy bullets", low, high, b => b.gameObject.tag == "DroneBullet")
+			+ string.Format(CultureInfo.InvariantCulture, " | fov {0:F1} | shake ({1:F2}, {2:F2})", camera.fieldOfView, shake.x, shake.y);
+	}
+
+	private static string Seen<T>(string label, Vector3 low, Vector3 high, Func<T, bool> shown) where T : Component {
+		IEnumerable<string> seen = Object.FindObjectsOfType<T>().Where(shown).Select(c => c.transform.position)
+			.Where(o => o.x >= low.x && o.x <= high.x && o.y >= low.y && o.y <= high.y).OrderBy(o => o.x)
+			.Select(o => string.Format(CultureInfo.InvariantCulture, " ({0:F1}, {1:F1})", o.x, o.y));
+		return " | " + label + string.Concat(seen);
 	}
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// The start: loads a scene and reads one command a line, as a player would play.
-/// Options: --platform WindowsPlayer|Android, --seed N, --level 0|1.
+/// Options: --platform WindowsPlayer|Android, --seed N, --level 0|1, --screen WIDTHxHEIGHT.
 /// </summary>
 public static class Program {
 	public static void Main(string[] args) {
@@ -15,6 +15,11 @@ public static class Program {
 				case "--platform": Application.platform = Enum.Parse<RuntimePlatform>(args[i + 1]); break;
 				case "--seed": UnityEngine.Random.InitState(int.Parse(args[i + 1])); break;
 				case "--level": level = int.Parse(args[i + 1]); break;
+				case "--screen":
+					string[] size = args[i + 1].Split('x');
+					Screen.width = int.Parse(size[0]);
+					Screen.height = int.Parse(size[1]);
+					break;
 				default: throw new ArgumentException("unknown option: " + args[i]);
 			}
 		}

@@ -9,6 +9,7 @@ using UnityEngine.UI;
 public static class Scenes {
 	public const int Terrain = 8, PlayerLayer = 9, PlayerBullets = 10, Enemies = 11, EnemyBullets = 12, Pickups = 13, Wiper = 14, Fall = 15;
 	public const float GroundTop = -3;
+	public static readonly Vector3 CameraRest = new Vector3(0, 0, -10);
 
 	public static void Register() {
 		Engine.RegisterLevel(0, BuildMenu);
@@ -191,7 +192,7 @@ public static class Scenes {
 		fader.GameOver = Canvas<GameOverCanvas>("GameOver", 1, fader.transform);
 
 		InGameManager game = Make("InGameManager").AddComponent<InGameManager>();
-		GameObject camera = Make("Camera", null, 0, 0, -10);
+		GameObject camera = Make("Camera", null, CameraRest.x, CameraRest.y, CameraRest.z);
 		camera.AddComponent<Camera>().fieldOfView = 60;
 		game.Camera = camera.AddComponent<MainSceneCamera>();
 
