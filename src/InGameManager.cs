@@ -76,7 +76,7 @@ public class InGameManager : MonoBehaviour {
 		}
 		// On death, speed drops linearly to 0 over BrakeTime. Otherwise it keeps increasing for
 		// the whole run.
-		if (IsDead && CurrentSpeed > 0) {
+		if (IsDead) {
 			CurrentSpeed -= _brakeSpeed * Time.deltaTime;
 			// Clamped so a long frame cannot push the speed negative.
 			CurrentSpeed = CurrentSpeed < 0 ? 0 : CurrentSpeed;

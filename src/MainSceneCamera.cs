@@ -60,6 +60,10 @@ public class MainSceneCamera : MonoBehaviour {
 											  _originalRotation.w + Random.Range(-_shakeIntensity, _shakeIntensity) * .2f);
 		// Intensity decays linearly. For example, 0.5 with a decay of 0.05 stops after 10 steps.
 		_shakeIntensity -= _shakeDecay;
+		if (_shakeIntensity <= 0) {
+			transform.position = _originalPosition;
+			transform.rotation = _originalRotation;
+		}
 	}
 	
 	public void StartShaking(float intensity, float decay) {

@@ -99,7 +99,7 @@ public class PlatformsSpawner : MonoBehaviour
 
 	private void CalculateLivesFlags()
 	{
-		bool maxNoLifeBlocks = (_noLifeBlocksCount == InGameValues.Instance.MaxContinuousNoLifeBlocks);
+		bool maxNoLifeBlocks = (_noLifeBlocksCount >= InGameValues.Instance.MaxContinuousNoLifeBlocks);
 		bool rollForLife = (UnityEngine.Random.Range(0, 100) >= 100-(InGameValues.Instance.SpawnLifeChance*100));
 		bool isTransformed = (InGameManager.Instance.Player is Mecha);
 

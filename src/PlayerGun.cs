@@ -22,6 +22,7 @@ public class PlayerGun : Gun {
 	/// </summary>
 	private void OnDisable() {
 		CancelInvoke();
+		_isShooting = false;
 	}
 	
 	protected virtual void LateUpdate() {
