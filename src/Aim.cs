@@ -6,7 +6,7 @@ public class Aim
 	public Aim()
 	{
 		InputPressed = false;
-		Position = new Vector3(0,0,0);
+		Position = Vector3.zero;
 	}
 	
 	public bool InputPressed{get;set;}

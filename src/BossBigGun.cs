@@ -6,7 +6,7 @@ public class BossBigGun : Gun
 	private void LateUpdate()
 	{
 		// Aims the gun's forward axis at the player, used as the bullet direction.
-		transform.LookAt(InGameManager.Instance.Player.transform, new Vector3(0, 1, 0));
+		transform.LookAt(InGameManager.Instance.Player.transform, Vector3.up);
 	}
 
 	protected override void Start()

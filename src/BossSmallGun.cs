@@ -6,7 +6,7 @@ public class BossSmallGun : Gun
 
 	private void LateUpdate()
 	{
-		transform.LookAt(InGameManager.Instance.Player.transform, new Vector3(0, 1, 0));
+		transform.LookAt(InGameManager.Instance.Player.transform, Vector3.up);
 	}
 
 	protected override void Start()

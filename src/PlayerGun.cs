@@ -52,7 +52,7 @@ public class PlayerGun : Gun {
 			else {
 				// The gun faces the aim point. Bullets travel along transform.forward projected
 				// onto XY.
-				transform.LookAt(aim.Position, new Vector3(0, 1, 0));
+				transform.LookAt(aim.Position, Vector3.up);
 			}
 		}
 	}
