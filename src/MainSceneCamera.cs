@@ -38,7 +38,7 @@ public class MainSceneCamera : MonoBehaviour {
 			// Radian angle of half of camera field of view
 			float alpha = (vUnits / 2) / c;
 			// Degrees
-			float angle = 57.2957795f * Mathf.Atan(alpha);
+			float angle = Mathf.Rad2Deg * Mathf.Atan(alpha);
 			// Getting the double as camera's field of view is symetric
 			Camera.fieldOfView = angle * 2f;
 		}	
