@@ -34,7 +34,7 @@ public class MainMenu : MonoBehaviour {
 		// On desktop the sign-in buttons stay hidden and the blocker is lifted at once; on mobile
 		// both wait for the SDK init callback.
 		if (InputManager.OnDesktop()) {
-			ShowLoginLogut(false, false);
+			ShowLoginLogout(false, false);
 			UIBlocker.Disappear();
 		}
 		else if (InputManager.OnMobile()) {
@@ -55,11 +55,11 @@ public class MainMenu : MonoBehaviour {
 	/// </summary>
 	void SetInit() {
 		if (FB.IsLoggedIn) {
-			ShowLoginLogut(false, true);
+			ShowLoginLogout(false, true);
 			
 			FB.API("/me?fields=first_name", Facebook.HttpMethod.GET, GetNameCallback);
 		} else {
-			ShowLoginLogut(true, false);
+			ShowLoginLogout(true, false);
 		}
 		UIBlocker.Disappear();
 	}
@@ -102,14 +102,14 @@ public class MainMenu : MonoBehaviour {
 		if (!FB.IsLoggedIn)
 			return;
 		
-		ShowLoginLogut(false, true);
+		ShowLoginLogout(false, true);
 		LoginSound.Play();
 
 		
 		FB.API("/me?fields=first_name", Facebook.HttpMethod.GET, GetNameCallback);
 	}
 	
-	void ShowLoginLogut(bool loginBtn, bool logoutBtn) {
+	void ShowLoginLogout(bool loginBtn, bool logoutBtn) {
 		LoginButton.alpha = loginBtn ? 1 : 0;
 		LoginButton.blocksRaycasts = loginBtn;
 		
@@ -126,7 +126,7 @@ public class MainMenu : MonoBehaviour {
 		if (FB.IsLoggedIn) {
 			FB.Logout();
 			
-			ShowLoginLogut(true, false);
+			ShowLoginLogout(true, false);
 			LogoutSound.Play();
 			
 			WelcomeBack.text = string.Empty;
