@@ -296,7 +296,7 @@ public static class Scenes {
 	/// <summary>A gun facing right with its muzzle ahead along its forward axis.</summary>
 	private static T Gun<T>(Transform owner, float x, float y, Bullet bullet, BulletExplosion explosion) where T : Gun, new() {
 		GameObject go = Make(typeof(T).Name, owner, x, y);
-		go.transform.rotation = Quaternion.LookRotation(new Vector3(1, 0, 0), new Vector3(0, 1, 0));
+		go.transform.rotation = Quaternion.LookRotation(new Vector3(1, 0, 0), Vector3.up);
 		T gun = go.AddComponent<T>();
 		gun.BulletType = bullet;
 		gun.BulletExplosionType = explosion;
