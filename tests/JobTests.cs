@@ -184,7 +184,7 @@ public class JobTests : Playing {
 		RunUntil(() => drone.CurrentSpotId == 1, 3);
 		Vector3 spot = Game.DroneSpawner.PositioningSpots[1].position;
 		int before = int.Parse(Game.GameOverScoreText.text);
-		Do("mouse down " + (spot.x + 10.26f) / 20.52f * 1280 + " " + (spot.y + 5.77f) / 11.54f * 720);
+		Do(MouseDownAt(spot));
 		RunUntil(() => Trigger(drone) == "explode", 3);
 		Do("mouse up", "wait 0.6");
 		Assert.Empty(Active<Drone>());

@@ -55,6 +55,11 @@ public abstract class Playing {
 		return printed.ToString();
 	}
 
+	/// <summary>The mouse pressed on the screen pixel over a point of the play plane, for the game camera at rest.</summary>
+	protected static string MouseDownAt(Vector3 world) {
+		return "mouse down " + (world.x + 10.26f) / 20.52f * 1280 + " " + (world.y + 5.77f) / 11.54f * 720;
+	}
+
 	protected static T[] Active<T>() where T : Component {
 		return Object.FindObjectsOfType<T>();
 	}

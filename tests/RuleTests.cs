@@ -127,7 +127,7 @@ public class RuleTests : Playing {
 		RunUntil(() => Active<Drone>().Length == 1, 1);
 		Drone drone = Active<Drone>()[0];
 		RunUntil(() => (drone.transform.position - Game.DroneSpawner.PositioningSpots[0].position).magnitude < 0.1f, 4);
-		string aim = "mouse down " + (3 + 10.26f) / 20.52f * 1280 + " " + (3 + 5.77f) / 11.54f * 720;
+		string aim = MouseDownAt(Game.DroneSpawner.PositioningSpots[0].position);
 		if (shotsToKill > 1) Do(aim, "wait " + (shotsToKill - 1) * 0.25f, "mouse up", "wait 1");
 		Assert.NotEqual("explode", Trigger(drone));
 		Do(aim, "wait 0.1", "mouse up", "wait 1");
